@@ -1,0 +1,12 @@
+namespace Color_fighting {
+	static class Program
+	{
+		static void Main()
+		{
+			using (Game1 game = new Game1())
+			{
+				game.Run();
+			}
+		}
+	}
+}
