@@ -47,6 +47,7 @@ namespace Color_fighting {
 		// Ошибки
 		double totaltime, errors;
 		double Record;
+		bool backDown;
 
 		public Game1()
 		{
@@ -156,7 +157,9 @@ namespace Color_fighting {
 
 		protected override void Update(GameTime gameTime)
 		{
-			if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed)
+			bool backWasDown = backDown;
+			backDown = GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed;
+			if (backDown && !backWasDown)
 			{
 				if (step == 1)
 				{
