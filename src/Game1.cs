@@ -91,19 +91,19 @@ namespace Color_fighting {
 			string_color[0, 4] = "blue";
 			string_color[0, 5] = "purple";
 
-			string_color[1, 0] = "red";
+			string_color[1, 0] = "rot";
 			string_color[1, 1] = "orange";
-			string_color[1, 2] = "yellow";
+			string_color[1, 2] = "gelb";
 			string_color[1, 3] = "grün";
-			string_color[1, 4] = "blue";
-			string_color[1, 5] = "purple";
+			string_color[1, 4] = "blau";
+			string_color[1, 5] = "lila";
 
 			string_color[2, 0] = "rouge";
 			string_color[2, 1] = "orange";
 			string_color[2, 2] = "jaune";
 			string_color[2, 3] = "vert";
-			string_color[2, 4] = "blue";
-			string_color[2, 5] = "purple";
+			string_color[2, 4] = "bleu";
+			string_color[2, 5] = "violet";
 
 			string_resutl = new string[,] {
 
