@@ -41,7 +41,7 @@ namespace Color_fighting {
 
 		int lang = 0;
 		string[,] string_color;
-		string[,] string_resutl;
+		string[,] string_result;
 		string[,] string_menu;
 
 		// Ошибки
@@ -105,7 +105,7 @@ namespace Color_fighting {
 			string_color[2, 4] = "bleu";
 			string_color[2, 5] = "violet";
 
-			string_resutl = new string[,] {
+			string_result = new string[,] {
 
 				{"Results " , "Errors ", "Correctly ", "Success ", "Time ", "Points "}, 
 				{"Ergebnisse ", "Fehler ", "Korrekt ", "Erfolg ", "Zeit ", "Punkte "}, 
@@ -333,14 +333,14 @@ namespace Color_fighting {
 
 			if (step == 8)
 			{
-				spriteBatch.DrawString(Fonts[0], string_resutl[lang ,0], new Vector2(0, 0), Color.White);
-				spriteBatch.DrawString(Fonts[1], string_resutl[lang, 1] + errors, new Vector2(0, 200), Color.White);
-				spriteBatch.DrawString(Fonts[1], string_resutl[lang,2] + (totaltest - errors), new Vector2(0, 300), Color.White);
+				spriteBatch.DrawString(Fonts[0], string_result[lang ,0], new Vector2(0, 0), Color.White);
+				spriteBatch.DrawString(Fonts[1], string_result[lang, 1] + errors, new Vector2(0, 200), Color.White);
+				spriteBatch.DrawString(Fonts[1], string_result[lang,2] + (totaltest - errors), new Vector2(0, 300), Color.White);
 				// The division is done in double because errors is a double. With 3 errors, (10 -
 				// 3) / 10 * 100 gives 70.
-				spriteBatch.DrawString(Fonts[1], string_resutl[lang ,3] + (int)((totaltest - errors) / totaltest * 100) + "%", new Vector2(0, 400), Color.White);
-				spriteBatch.DrawString(Fonts[1], string_resutl[lang ,4] + totaltime + " ms", new Vector2(0, 500), Color.White);
-				spriteBatch.DrawString(Fonts[1], string_resutl[lang ,5] + score, new Vector2(0, 600), Color.White);
+				spriteBatch.DrawString(Fonts[1], string_result[lang ,3] + (int)((totaltest - errors) / totaltest * 100) + "%", new Vector2(0, 400), Color.White);
+				spriteBatch.DrawString(Fonts[1], string_result[lang ,4] + totaltime + " ms", new Vector2(0, 500), Color.White);
+				spriteBatch.DrawString(Fonts[1], string_result[lang ,5] + score, new Vector2(0, 600), Color.White);
 			}
 
 
