@@ -135,13 +135,9 @@ namespace Color_fighting {
 		}
 
 
-		private void OnEndShowKeyboardInput2(IAsyncResult result)
+		private void OnEndShowMessageBox(IAsyncResult result)
 		{
-			
-			int? nullable = Guide.EndShowMessageBox(result);
-			
-			lang =(int) nullable;
-
+			lang = (int)Guide.EndShowMessageBox(result);
 		}
 
 
