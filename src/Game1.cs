@@ -401,7 +401,7 @@ namespace Color_fighting {
 				{
 
 					Record = score;
-							Save(score);
+					Save(score);
 				}
 			}
 			else
